@@ -14,6 +14,30 @@ namespace ZALNERA.SSO.Management.BLL
         {        
         }
         #region IAuthInfoService 成员
+        public IEnumerable<AuthInfo> GetAuthInfos()
+        {
+            AuthInfoProvider provider = new AuthInfoProvider();
+            return provider.GetAll();
+        }
+
+        public AuthInfo GetAuthInfo(int id)
+        {
+            AuthInfoProvider provider = new AuthInfoProvider();
+            return provider.GetById(id);
+        }
+
+        public void CreateAuthInfo(AuthInfo info)
+        {
+            AuthInfoProvider provider = new AuthInfoProvider();
+            provider.Add(info);
+        }
+
+        public void DeleteAuthInfo(int id)
+        {
+            AuthInfoProvider provider = new AuthInfoProvider();
+            provider.Delete(id);
+        }
+
         public int GetCountBySystemAndID(string userID, string systemCode)
         {
             AuthInfoProvider provider = new AuthInfoProvider();

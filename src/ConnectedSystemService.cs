@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using ZALNERA.SSO.Management.DAL.Models;
 using ZALNERA.SSO.Management.DAL.Providers;
-using ZALNERA.SSO.Utility.IO;
-using ZALNERA.SSO.Utility.IO.Resource;
 using ZALNERA.SSO.Utility;
 using ZALNERA.SSO.Utility.Logging;
 

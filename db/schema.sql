@@ -1,0 +1,55 @@
+-- The main database's tables and stored procedures, in MariaDB's dialect (the stand-in of SQL
+-- Server runs it in MSSQL mode). Values are text in utf8mb4.
+
+-- Password policy
+CREATE TABLE TP_AccountPolicy (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  maxPwdAge INT NOT NULL
+);
+
+-- Users
+CREATE TABLE Users (
+  UserID VARCHAR(50) NOT NULL PRIMARY KEY,
+  UserName VARCHAR(100) NULL,
+  OrgID BIGINT NOT NULL DEFAULT 0,
+  PositionID INT NOT NULL DEFAULT 0,
+  Mobil VARCHAR(50) NULL,
+  Email VARCHAR(200) NULL,
+  RTXNo VARCHAR(50) NULL,
+  Password VARCHAR(200) NULL,
+  Password2 VARCHAR(200) NULL,
+  PwdLastSet DATETIME NULL,
+  PwdExpires DATETIME NULL,
+  UserAccountControl INT NOT NULL DEFAULT 0,
+  UserMustChangePasswordOnNextLogon BIT NOT NULL DEFAULT 0
+);
+
+-- Access control
+CREATE TABLE Organization (
+  OrgID BIGINT NOT NULL PRIMARY KEY,
+  OrgName VARCHAR(200) NULL,
+  ParentOrgID BIGINT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE ConnectedSystem (
+  SystemCode VARCHAR(50) NOT NULL PRIMARY KEY,
+  SystemChName VARCHAR(200) NULL,
+  ShortName VARCHAR(100) NULL,
+  SystemURL VARCHAR(500) NULL,
+  Display BIT NOT NULL DEFAULT 1,
+  OrderIndex INT NOT NULL DEFAULT 0,
+  SystemType INT NOT NULL DEFAULT 0,
+  RootDirectory VARCHAR(500) NULL
+);
+
+-- A user's own allowance (Enabled = 1) or refusal (Enabled = 0) of one system.
+CREATE TABLE UserConnectedSystem (
+  UserID VARCHAR(50) NOT NULL,
+  SystemCode VARCHAR(50) NOT NULL,
+  Enabled BIT NOT NULL DEFAULT 1,
+  PRIMARY KEY (UserID, SystemCode)
+);
+
+-- Verification codes and messages
+
+-- Logs, settings and upgrades

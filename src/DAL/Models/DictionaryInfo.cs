@@ -1,0 +1,8 @@
+namespace ZALNERA.SSO.Management.DAL.Models
+{
+    public class DictionaryInfo
+    {
+        public int ID { get; set; }
+        public string DictionaryType { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZALNERA.SSO.Management.DAL.Models
+{
+    public class GroupConnectedSystem
+    {
+        public int GroupID { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZALNERA.SSO.Management.DAL.Models
+{
+    public class MailServerInfo
+    {
+        public int MailServerId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZALNERA.SSO.Management.DAL.Models
+{
+    public class OrganizationConnectedSystem
+    {
+        public long OrgID { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZALNERA.SSO.Management.DAL.Models
+{
+    public class Policy
+    {
+        public int PolicyID { get; set; }
+    }
+}

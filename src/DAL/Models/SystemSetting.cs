@@ -1,0 +1,7 @@
+namespace ZALNERA.SSO.Management.DAL.Models
+{
+    public class SystemSetting
+    {
+        public long ID { get; set; }
+    }
+}

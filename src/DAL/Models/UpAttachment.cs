@@ -1,0 +1,9 @@
+using System;
+
+namespace ZALNERA.SSO.Management.DAL.Models
+{
+    public class UpAttachment
+    {
+        public Guid ID { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZALNERA.SSO.Management.DAL.Models
+{
+    public class UserAuthType
+    {
+        public string UserID { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace ZALNERA.SSO.Management.DAL.Providers
+{
+    public class AccountPolicyProvider : ProviderBase
+    {
+    }
+}

@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using ZALNERA.SSO.Management.DAL.Models;
+
+namespace ZALNERA.SSO.Management.DAL.Providers
+{
+    public class UserAuthTypeProvider : ProviderBase
+    {
+        public bool Exists(string UserID)
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool Add(UserAuthType model)
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool Update(UserAuthType model)
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool Delete(string UserID)
+        {
+            throw new NotImplementedException();
+        }
+
+        public UserAuthType GetModel(string UserID)
+        {
+            throw new NotImplementedException();
+        }
+
+        public DataSet GetList(string strWhere)
+        {
+            throw new NotImplementedException();
+        }
+
+        public DataSet GetList(int Top, string strWhere, string filedOrder)
+        {
+            throw new NotImplementedException();
+        }
+
+        public UserAuthType DataRowToModel(DataRow row)
+        {
+            throw new NotImplementedException();
+        }
+
+        public int GetRecordCount(string strWhere)
+        {
+            throw new NotImplementedException();
+        }
+
+        public DataSet GetListByPage(string strWhere, string orderby, int startIndex, int endIndex)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}
