@@ -9,17 +9,20 @@ namespace ZALNERA.SSO.Management.DAL.Providers
     {
         public List<ConnectedSystem> GetAll()
         {
-            throw new NotImplementedException();
+            return Query("SELECT * FROM [ConnectedSystem] ORDER BY [OrderIndex], [SystemCode]", Map);
         }
 
         public ConnectedSystem GetById(string systemCode)
         {
-            throw new NotImplementedException();
+            return QueryOne("SELECT * FROM [ConnectedSystem] WHERE [SystemCode] = @SystemCode", Map, "@SystemCode", systemCode);
         }
 
         public void Add(ConnectedSystem info)
         {
-            throw new NotImplementedException();
+            Execute("INSERT INTO [ConnectedSystem] ([SystemCode], [SystemChName], [ShortName], [SystemURL], [Display], [OrderIndex], [SystemType], [RootDirectory])"
+                + " VALUES (@SystemCode, @SystemChName, @ShortName, @SystemURL, @Display, @OrderIndex, @SystemType, @RootDirectory)",
+                "@SystemCode", info.SystemCode, "@SystemChName", info.SystemChName, "@ShortName", info.ShortName, "@SystemURL", info.SystemURL,
+                "@Display", info.Display, "@OrderIndex", info.OrderIndex, "@SystemType", info.SystemType, "@RootDirectory", info.RootDirectory);
         }
 
         public void Update(ConnectedSystem info)
@@ -40,6 +43,21 @@ namespace ZALNERA.SSO.Management.DAL.Providers
         public int GetCount(string systemCode)
         {
             throw new NotImplementedException();
+        }
+
+        private static ConnectedSystem Map(IDataRecord r)
+        {
+            return new ConnectedSystem
+            {
+                SystemCode = Text(r["SystemCode"]),
+                SystemChName = Text(r["SystemChName"]),
+                ShortName = Text(r["ShortName"]),
+                SystemURL = Text(r["SystemURL"]),
+                Display = Value<bool>(r["Display"]),
+                OrderIndex = Value<int>(r["OrderIndex"]),
+                SystemType = Value<int>(r["SystemType"]),
+                RootDirectory = Text(r["RootDirectory"])
+            };
         }
     }
 }

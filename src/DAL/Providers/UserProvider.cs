@@ -14,12 +14,12 @@ namespace ZALNERA.SSO.Management.DAL.Providers
 
         public User GetUser(string id)
         {
-            throw new NotImplementedException();
+            return GetById(id);
         }
 
         public User GetById(string id)
         {
-            throw new NotImplementedException();
+            return QueryOne("SELECT * FROM [Users] WHERE [UserID] = @UserID", Map, "@UserID", id);
         }
 
         public void Add(User info)
@@ -115,6 +115,26 @@ namespace ZALNERA.SSO.Management.DAL.Providers
         public DataSet QuerySystemUserListByOrgID(string systemCode, string orgidList)
         {
             throw new NotImplementedException();
+        }
+
+        private static User Map(IDataRecord r)
+        {
+            return new User
+            {
+                UserID = Text(r["UserID"]),
+                UserName = Text(r["UserName"]),
+                OrgID = Value<long>(r["OrgID"]),
+                PositionID = Value<int>(r["PositionID"]),
+                Mobil = Text(r["Mobil"]),
+                Email = Text(r["Email"]),
+                RTXNo = Text(r["RTXNo"]),
+                Password = Text(r["Password"]),
+                Password2 = Text(r["Password2"]),
+                PwdLastSet = Value<DateTime>(r["PwdLastSet"]),
+                PwdExpires = Value<DateTime>(r["PwdExpires"]),
+                UserAccountControl = Value<int>(r["UserAccountControl"]),
+                UserMustChangePasswordOnNextLogon = Value<bool>(r["UserMustChangePasswordOnNextLogon"])
+            };
         }
     }
 }
