@@ -51,5 +51,22 @@ CREATE TABLE UserConnectedSystem (
 );
 
 -- Verification codes and messages
+-- A user's latest code (or temporary password) for one business code.
+CREATE TABLE VerifyCode (
+  BizCode INT NOT NULL,
+  UserID VARCHAR(50) NOT NULL,
+  SerialNo VARCHAR(10) NULL,
+  VerifyCode VARCHAR(50) NULL,
+  CreateTime DATETIME NOT NULL,
+  ExpireTime DATETIME NOT NULL,
+  ErrorCount INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (BizCode, UserID)
+);
+
+CREATE TABLE SMSVerifyCodeFail (
+  UserID VARCHAR(50) NOT NULL PRIMARY KEY,
+  EffectiveTime DATETIME NOT NULL,
+  Deadline INT NOT NULL DEFAULT 0
+);
 
 -- Logs, settings and upgrades

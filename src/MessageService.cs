@@ -46,6 +46,7 @@ namespace ZALNERA.SSO.Management.BLL
 
         private MessageService()
         {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
         }
 
         /// <summary>
@@ -64,16 +65,16 @@ namespace ZALNERA.SSO.Management.BLL
 
                 if (verifyCode.CreateTime.AddSeconds(delayedSendTimeOut) > DateTime.Now)
                 {
-                    // Seconds is only the seconds part of the span, so a wait of 90 seconds is
-                    // reported as 30.
+                    // The message and Data give the whole seconds left, rounded up.
                     TimeSpan delretaSeconds = verifyCode.CreateTime.AddSeconds(delayedSendTimeOut) - DateTime.Now;
                     // This re-checks the span because DateTime.Now is read again and may have
                     // moved past the window since the check above.
                     if (delretaSeconds.TotalSeconds > 0)
                     {
                         resultData.Success = false;
-                        resultData.Message = string.Format("请间隔 {0} 秒后再次发送", delretaSeconds.Seconds);
-                        resultData.Data = delretaSeconds.Seconds.ToString();
+                        int secondsLeft = (int)Math.Ceiling(delretaSeconds.TotalSeconds);
+                        resultData.Message = string.Format("请间隔 {0} 秒后再次发送", secondsLeft);
+                        resultData.Data = secondsLeft.ToString();
                         return resultData;
                     }
                 }
@@ -179,8 +180,9 @@ namespace ZALNERA.SSO.Management.BLL
                     if (delretaSeconds.TotalSeconds > 0)
                     {
                         resultData.Success = false;
-                        resultData.Message = string.Format("请间隔 {0} 秒后再次发送", delretaSeconds.Seconds);
-                        resultData.Data = delretaSeconds.Seconds.ToString();
+                        int secondsLeft = (int)Math.Ceiling(delretaSeconds.TotalSeconds);
+                        resultData.Message = string.Format("请间隔 {0} 秒后再次发送", secondsLeft);
+                        resultData.Data = secondsLeft.ToString();
                         return resultData;
                     }
                 }
@@ -395,11 +397,13 @@ namespace ZALNERA.SSO.Management.BLL
 
             mailHandle.AddRecipient(new string[] { mailReceiver });
             mailHandle.MailDomain = ConfigSettings.GetAppSetting("MailSmtpDomain");
-            int mailPort = 25;
+            int mailPort;
             string mailport = ConfigSettings.GetAppSetting("MailPort");
-            // If MailPort is missing or invalid, TryParse sets mailPort to 0 rather than keeping
-            // 25.
-            int.TryParse(mailport, out mailPort);
+            // A missing or invalid MailPort keeps the default of 25.
+            if (!int.TryParse(mailport, out mailPort))
+            {
+                mailPort = 25;
+            }
             mailHandle.MailDomainPort = mailPort;
             mailHandle.Html = true;
             mailHandle.Send();

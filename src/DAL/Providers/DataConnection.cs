@@ -15,6 +15,15 @@ namespace ZALNERA.SSO.Management.DAL.Providers
         private readonly DbConnection connection;
 
         public DataConnection(string connectionName)
+            : this(connectionName, null)
+        {
+        }
+
+        /// <summary>
+        /// Opens connectionString (the entry's own when null) through the factory of the entry's
+        /// providerName, for another database on the same kind of server.
+        /// </summary>
+        public DataConnection(string connectionName, string connectionString)
         {
             ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings[connectionName];
             if (settings == null)
@@ -23,7 +32,7 @@ namespace ZALNERA.SSO.Management.DAL.Providers
             }
             factory = DbProviderFactories.GetFactory(settings.ProviderName);
             connection = factory.CreateConnection();
-            connection.ConnectionString = settings.ConnectionString;
+            connection.ConnectionString = connectionString ?? settings.ConnectionString;
             connection.Open();
         }
 

@@ -16,22 +16,41 @@ namespace ZALNERA.SSO.Management.DAL.Providers
 
         public void Update(SMSVerifyCodeFailInfo entityInfo)
         {
-            throw new NotImplementedException();
+            object[] parameters = { "@UserID", entityInfo.UserID, "@EffectiveTime", entityInfo.EffectiveTime, "@Deadline", entityInfo.Deadline };
+            if (Execute("UPDATE [SMSVerifyCodeFail] SET [EffectiveTime] = @EffectiveTime, [Deadline] = @Deadline WHERE [UserID] = @UserID", parameters) == 0)
+            {
+                Execute("INSERT INTO [SMSVerifyCodeFail] ([UserID], [EffectiveTime], [Deadline]) VALUES (@UserID, @EffectiveTime, @Deadline)", parameters);
+            }
         }
 
         public void Delete(SMSVerifyCodeFailInfo entityInfo)
         {
-            throw new NotImplementedException();
+            Execute("DELETE FROM [SMSVerifyCodeFail] WHERE [UserID] = @UserID", "@UserID", entityInfo.UserID);
         }
 
         public SMSVerifyCodeFailInfo GetById(string userID)
         {
-            throw new NotImplementedException();
+            return QueryOne("SELECT * FROM [SMSVerifyCodeFail] WHERE [UserID] = @UserID", Map, "@UserID", userID);
         }
 
+        /// <summary>
+        /// An empty userID filters nothing.
+        /// </summary>
         public List<SMSVerifyCodeFailInfo> GetAll(string userID, string orderBy, bool asc, int pageIndex, int pageSize, out int recordCount)
         {
-            throw new NotImplementedException();
+            return QueryPage("*", "[SMSVerifyCodeFail] WHERE COALESCE(@UserID, '') = '' OR [UserID] = @UserID",
+                (string.IsNullOrEmpty(orderBy) ? "[UserID]" : orderBy) + (asc ? " ASC" : " DESC"),
+                (pageIndex - 1) * pageSize + 1, pageIndex * pageSize, Map, out recordCount, "@UserID", userID);
+        }
+
+        private static SMSVerifyCodeFailInfo Map(IDataRecord r)
+        {
+            return new SMSVerifyCodeFailInfo
+            {
+                UserID = Text(r["UserID"]),
+                EffectiveTime = Value<DateTime>(r["EffectiveTime"]),
+                Deadline = Value<int>(r["Deadline"])
+            };
         }
     }
 }
