@@ -9,8 +9,9 @@ dir=${TMPDIR:-/tmp}/sso-db-$port
 sock=$dir/mysqld.sock
 
 if [ -f "$dir/mysqld.pid" ]; then
-  kill "$(cat "$dir/mysqld.pid")" 2>/dev/null || true
-  for _ in $(seq 50); do [ -S "$sock" ] || break; sleep 0.2; done
+  pid=$(cat "$dir/mysqld.pid")
+  kill "$pid" 2>/dev/null || true
+  for _ in $(seq 100); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
 fi
 rm -rf "$dir"
 mkdir -p "$dir/data"
