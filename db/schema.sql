@@ -50,6 +50,72 @@ CREATE TABLE UserConnectedSystem (
   PRIMARY KEY (UserID, SystemCode)
 );
 
+CREATE TABLE OrganizationConnectedSystem (
+  OrgID BIGINT NOT NULL,
+  SystemCode VARCHAR(50) NOT NULL,
+  PRIMARY KEY (OrgID, SystemCode)
+);
+
+CREATE TABLE `Position` (
+  PositionID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  PositionName VARCHAR(200) NULL
+);
+
+CREATE TABLE PositionConnectedSystem (
+  PositionID INT NOT NULL,
+  SystemCode VARCHAR(50) NOT NULL,
+  PRIMARY KEY (PositionID, SystemCode)
+);
+
+CREATE TABLE `Group` (
+  GroupID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  GroupName VARCHAR(200) NULL
+);
+
+CREATE TABLE GroupUser (
+  GroupID INT NOT NULL,
+  UserID VARCHAR(50) NOT NULL,
+  PRIMARY KEY (GroupID, UserID)
+);
+
+CREATE TABLE GroupConnectedSystem (
+  GroupID INT NOT NULL,
+  SystemCode VARCHAR(50) NOT NULL,
+  PRIMARY KEY (GroupID, SystemCode)
+);
+
+CREATE TABLE AuthInfo (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  UserID VARCHAR(50) NOT NULL,
+  SystemCode VARCHAR(50) NOT NULL
+);
+
+CREATE TABLE Policy (
+  PolicyID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  PolicyName VARCHAR(200) NULL,
+  Description VARCHAR(500) NULL
+);
+
+-- Categories of connected systems; roots have ParentSystemCategoryId 0.
+CREATE TABLE SystemCategory (
+  SystemCategoryId INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  SystemCategoryName VARCHAR(200) NULL,
+  ParentSystemCategoryId INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE SystemCategoryRel (
+  SystemCategoryId INT NOT NULL,
+  SystemCode VARCHAR(50) NOT NULL,
+  PRIMARY KEY (SystemCategoryId, SystemCode)
+);
+
+CREATE TABLE DictionaryTable (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DictionaryType VARCHAR(50) NOT NULL,
+  DictionaryName VARCHAR(200) NULL,
+  DictionaryValue VARCHAR(500) NULL
+);
+
 -- Verification codes and messages
 
 -- Logs, settings and upgrades

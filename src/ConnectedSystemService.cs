@@ -141,12 +141,22 @@ namespace ZALNERA.SSO.Management.BLL
             return string.Empty;
         }
 
+        /// <summary>
+        /// Writes the menu script to every path of the appSetting ConnectedSystemsJsFilePaths
+        /// (paths separated by ';'), the servers' copies of the file.
+        /// </summary>
         private void WriteConnectedSystemsFileToAllServer()
         {
+            string paths = ConfigSettings.GetAppSetting("ConnectedSystemsJsFilePaths") ?? "";
+            foreach (string path in paths.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                WriteConnectedSystemsFile(path.Trim());
+            }
         }
 
         private void WriteConnectedSystemsFile(string connectedSystemsJsFilePath)
         {
+            System.IO.File.WriteAllText(connectedSystemsJsFilePath, GetConnectedSystemsStr());
         }
 
     }

@@ -4,5 +4,7 @@ namespace ZALNERA.SSO.Management.DAL.Models
     {
         public int ID { get; set; }
         public string DictionaryType { get; set; }
+        public string DictionaryName { get; set; }
+        public string DictionaryValue { get; set; }
     }
 }

@@ -9,7 +9,7 @@ namespace ZALNERA.SSO.Management.DAL.Providers
     {
         public List<ConnectedSystem> GetAll()
         {
-            return Query("SELECT * FROM [ConnectedSystem] ORDER BY [OrderIndex], [SystemCode]", Map);
+            return GetConnectedSystemList("");
         }
 
         public ConnectedSystem GetById(string systemCode)
@@ -27,25 +27,39 @@ namespace ZALNERA.SSO.Management.DAL.Providers
 
         public void Update(ConnectedSystem info)
         {
-            throw new NotImplementedException();
+            Execute("UPDATE [ConnectedSystem] SET [SystemChName] = @SystemChName, [ShortName] = @ShortName, [SystemURL] = @SystemURL, [Display] = @Display,"
+                + " [OrderIndex] = @OrderIndex, [SystemType] = @SystemType, [RootDirectory] = @RootDirectory WHERE [SystemCode] = @SystemCode",
+                "@SystemCode", info.SystemCode, "@SystemChName", info.SystemChName, "@ShortName", info.ShortName, "@SystemURL", info.SystemURL,
+                "@Display", info.Display, "@OrderIndex", info.OrderIndex, "@SystemType", info.SystemType, "@RootDirectory", info.RootDirectory);
         }
 
+        /// <summary>
+        /// Deletes the system with its grants, its users' own allowances and refusals, its auth
+        /// info records and its category links.
+        /// </summary>
         public void DeleteConnectedSystemBySystemCode(string systemCode)
         {
-            throw new NotImplementedException();
+            Execute("DELETE FROM [OrganizationConnectedSystem] WHERE [SystemCode] = @SystemCode;"
+                + " DELETE FROM [PositionConnectedSystem] WHERE [SystemCode] = @SystemCode;"
+                + " DELETE FROM [GroupConnectedSystem] WHERE [SystemCode] = @SystemCode;"
+                + " DELETE FROM [UserConnectedSystem] WHERE [SystemCode] = @SystemCode;"
+                + " DELETE FROM [AuthInfo] WHERE [SystemCode] = @SystemCode;"
+                + " DELETE FROM [SystemCategoryRel] WHERE [SystemCode] = @SystemCode;"
+                + " DELETE FROM [ConnectedSystem] WHERE [SystemCode] = @SystemCode", "@SystemCode", systemCode);
         }
 
         public List<ConnectedSystem> GetConnectedSystemList(string strWhere)
         {
-            throw new NotImplementedException();
+            string where = string.IsNullOrEmpty(strWhere) ? "" : " WHERE " + strWhere;
+            return Query("SELECT * FROM [ConnectedSystem]" + where + " ORDER BY [OrderIndex], [SystemCode]", Map);
         }
 
         public int GetCount(string systemCode)
         {
-            throw new NotImplementedException();
+            return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [ConnectedSystem] WHERE [SystemCode] = @SystemCode", "@SystemCode", systemCode));
         }
 
-        private static ConnectedSystem Map(IDataRecord r)
+        internal static ConnectedSystem Map(IDataRecord r)
         {
             return new ConnectedSystem
             {

@@ -9,27 +9,40 @@ namespace ZALNERA.SSO.Management.DAL.Providers
     {
         public List<DictionaryInfo> GetAll()
         {
-            throw new NotImplementedException();
+            return Query("SELECT * FROM [DictionaryTable] ORDER BY [DictionaryType], [ID]", Map);
         }
 
         public DictionaryInfo GetById(int id)
         {
-            throw new NotImplementedException();
+            return QueryOne("SELECT * FROM [DictionaryTable] WHERE [ID] = @ID", Map, "@ID", id);
         }
 
         public void Add(DictionaryInfo info)
         {
-            throw new NotImplementedException();
+            info.ID = Convert.ToInt32(Scalar("INSERT INTO [DictionaryTable] ([DictionaryType], [DictionaryName], [DictionaryValue])"
+                + " VALUES (@DictionaryType, @DictionaryName, @DictionaryValue); SELECT SCOPE_IDENTITY()",
+                "@DictionaryType", info.DictionaryType, "@DictionaryName", info.DictionaryName, "@DictionaryValue", info.DictionaryValue));
         }
 
         public void Delete(DictionaryInfo info)
         {
-            throw new NotImplementedException();
+            Execute("DELETE FROM [DictionaryTable] WHERE [ID] = @ID", "@ID", info.ID);
         }
 
         public List<DictionaryInfo> GetDictionarysByType(string dictionaryType)
         {
-            throw new NotImplementedException();
+            return Query("SELECT * FROM [DictionaryTable] WHERE [DictionaryType] = @DictionaryType ORDER BY [ID]", Map, "@DictionaryType", dictionaryType);
+        }
+
+        private static DictionaryInfo Map(IDataRecord r)
+        {
+            return new DictionaryInfo
+            {
+                ID = Value<int>(r["ID"]),
+                DictionaryType = Text(r["DictionaryType"]),
+                DictionaryName = Text(r["DictionaryName"]),
+                DictionaryValue = Text(r["DictionaryValue"])
+            };
         }
     }
 }

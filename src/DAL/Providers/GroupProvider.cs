@@ -7,59 +7,89 @@ namespace ZALNERA.SSO.Management.DAL.Providers
 {
     public class GroupProvider : ProviderBase
     {
+        private const string MembersNamed = "[Users] u JOIN [GroupUser] gu ON gu.[UserID] = u.[UserID]"
+            + " WHERE gu.[GroupID] = @GroupID AND u.[UserName] LIKE CONCAT('%', @UserName, '%')";
+
         public void Add(Group info)
         {
-            throw new NotImplementedException();
+            info.GroupID = Convert.ToInt32(Scalar("INSERT INTO [Group] ([GroupName]) VALUES (@GroupName); SELECT SCOPE_IDENTITY()", "@GroupName", info.GroupName));
         }
 
+        /// <summary>
+        /// Deletes the group with its members and grants; true when the group was there.
+        /// </summary>
         public bool DeleteGroupById(int groupId)
         {
-            throw new NotImplementedException();
+            Execute("DELETE FROM [GroupUser] WHERE [GroupID] = @GroupID; DELETE FROM [GroupConnectedSystem] WHERE [GroupID] = @GroupID", "@GroupID", groupId);
+            return Execute("DELETE FROM [Group] WHERE [GroupID] = @GroupID", "@GroupID", groupId) > 0;
         }
 
         public List<Group> GetAll()
         {
-            throw new NotImplementedException();
+            return Query("SELECT * FROM [Group] ORDER BY [GroupID]", Map);
         }
 
         public int GetCountGroupByGroupName(string groupName)
         {
-            throw new NotImplementedException();
+            return new AuthInfoProvider().GetCountGroupByGroupName(groupName, null);
         }
 
         public List<GroupConnectedSystem> QueryGroupConnectedSystemBySystemCode(string groupName, string systemCode, int fromRecord, int toRecord)
         {
-            throw new NotImplementedException();
+            return new AuthInfoProvider().QueryGroupConnectedSystemBySystemCode(groupName, systemCode, null, fromRecord, toRecord);
         }
 
         public bool IsExistsGroup(string groupName)
         {
-            throw new NotImplementedException();
+            return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [Group] WHERE [GroupName] = @GroupName", "@GroupName", groupName)) > 0;
         }
 
         public int GetCountUserOfGroupByUserNameAndGroupID(int groupId, string userName)
         {
-            throw new NotImplementedException();
+            return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM " + MembersNamed, "@GroupID", groupId, "@UserName", userName ?? ""));
         }
 
         public List<User> QueryGroupUserByGroupIDAndUserName(int groupId, string userName, int fromRecord, int toRecord)
         {
-            throw new NotImplementedException();
+            int count;
+            return QueryPage("u.*", MembersNamed, "u.[UserID]", fromRecord, toRecord, MapUser, out count, "@GroupID", groupId, "@UserName", userName ?? "");
         }
 
         public bool AddUserToGroup(int groupId, string userId)
         {
-            throw new NotImplementedException();
+            return Execute("INSERT INTO [GroupUser] ([GroupID], [UserID]) VALUES (@GroupID, @UserID)", "@GroupID", groupId, "@UserID", userId) > 0;
         }
 
         public bool RemoveUserFromGroup(int groupId, string userId)
         {
-            throw new NotImplementedException();
+            return Execute("DELETE FROM [GroupUser] WHERE [GroupID] = @GroupID AND [UserID] = @UserID", "@GroupID", groupId, "@UserID", userId) > 0;
         }
 
         public bool IsExistsUserFromGroup(int groupId, string userId)
         {
-            throw new NotImplementedException();
+            return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [GroupUser] WHERE [GroupID] = @GroupID AND [UserID] = @UserID", "@GroupID", groupId, "@UserID", userId)) > 0;
+        }
+
+        internal static Group Map(IDataRecord r)
+        {
+            return new Group { GroupID = Value<int>(r["GroupID"]), GroupName = Text(r["GroupName"]) };
+        }
+
+        /// <summary>
+        /// The columns of Users that the lists of members and of authorised users show.
+        /// </summary>
+        internal static User MapUser(IDataRecord r)
+        {
+            return new User
+            {
+                UserID = Text(r["UserID"]),
+                UserName = Text(r["UserName"]),
+                OrgID = Value<long>(r["OrgID"]),
+                PositionID = Value<int>(r["PositionID"]),
+                Mobil = Text(r["Mobil"]),
+                Email = Text(r["Email"]),
+                RTXNo = Text(r["RTXNo"])
+            };
         }
     }
 }
