@@ -53,3 +53,79 @@ CREATE TABLE UserConnectedSystem (
 -- Verification codes and messages
 
 -- Logs, settings and upgrades
+CREATE TABLE [Log] (
+  LogID CHAR(36) NOT NULL PRIMARY KEY,
+  UserID VARCHAR(50) NULL,
+  LogTime DATETIME NOT NULL,
+  SystemCode VARCHAR(50) NULL,
+  LoginIP VARCHAR(50) NULL,
+  AuthNum VARCHAR(100) NULL,
+  AuthToke VARCHAR(500) NULL,
+  AuthMAC VARCHAR(100) NULL,
+  LogType INT NOT NULL,
+  Message VARCHAR(2000) NULL
+);
+
+CREATE TABLE ActivityLog (
+  Id CHAR(36) NOT NULL PRIMARY KEY,
+  LogTime DATETIME NOT NULL,
+  UserID VARCHAR(50) NULL,
+  LogType INT NOT NULL,
+  Message VARCHAR(2000) NULL,
+  LoginIP VARCHAR(50) NULL
+);
+
+CREATE TABLE SystemSetting (
+  ID BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Content VARCHAR(4000) NULL,
+  CreateTime DATETIME NOT NULL
+);
+
+-- A time window (RunningDate, from HourStart to HourEnd o'clock) in which upgrades may run.
+CREATE TABLE UpKeyDatetimeSetting (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  IsOpen BIT NOT NULL,
+  RunningDate DATETIME NOT NULL,
+  HourStart INT NOT NULL,
+  HourEnd INT NOT NULL,
+  CreateTime DATETIME NOT NULL,
+  CreateUserID VARCHAR(50) NULL,
+  CreateUserName VARCHAR(100) NULL
+);
+
+CREATE TABLE UPSystemUpgrade (
+  VersionNo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  UpTimeID INT NOT NULL,
+  TaskType INT NOT NULL,
+  IsOpen BIT NOT NULL,
+  Flness BIT NOT NULL,
+  CreateTime DATETIME NOT NULL
+);
+
+-- One connected system's part of an upgrade.
+CREATE TABLE UPSystemVersionUpgrade (
+  VersionNo INT NOT NULL,
+  SystemCode VARCHAR(50) NOT NULL,
+  SystemName VARCHAR(200) NULL,
+  SysURL VARCHAR(500) NULL,
+  RootDirectory VARCHAR(500) NULL,
+  CompletedState BIT NOT NULL,
+  OptionTime DATETIME NOT NULL,
+  Message VARCHAR(2000) NULL,
+  PRIMARY KEY (VersionNo, SystemCode)
+);
+
+CREATE TABLE UpAttachment (
+  ID CHAR(36) NOT NULL PRIMARY KEY,
+  FileName VARCHAR(260) NULL,
+  TargetPath VARCHAR(500) NULL,
+  IsDeleted BIT NOT NULL DEFAULT 0
+);
+
+-- Links an attachment to an upgrade (VersionNo).
+CREATE TABLE UpAttachmentRel (
+  VersionNo INT NOT NULL,
+  AttID CHAR(36) NOT NULL,
+  Type INT NOT NULL,
+  PRIMARY KEY (VersionNo, AttID)
+);

@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using Xunit;
 using ZALNERA.SSO.Management.BLL;
 
@@ -25,6 +27,19 @@ namespace Security.Tests
             new AccountPolicyService().MaxPwdAge = 60;
             Assert.Equal(1, TestDb.Scalar("SELECT COUNT(*) FROM TP_AccountPolicy"));
             Assert.Equal(60, new AccountPolicyService().MaxPwdAge);
+        }
+
+        [Fact]
+        public void MaxPwdAgeIsCachedForOneMinute()
+        {
+            var service = new AccountPolicyService();
+            service.MaxPwdAge = 90;
+            TestDb.Execute("UPDATE TP_AccountPolicy SET maxPwdAge = 30");
+            var lastGetTime = typeof(AccountPolicyService).GetField("lastGetTime", BindingFlags.NonPublic | BindingFlags.Instance);
+            lastGetTime.SetValue(service, DateTime.Now.AddSeconds(-50));
+            Assert.Equal(90, service.MaxPwdAge);
+            lastGetTime.SetValue(service, DateTime.Now.AddSeconds(-61));
+            Assert.Equal(30, service.MaxPwdAge);
         }
     }
 }

@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
 using ZALNERA.SSO.Management.DAL.Models;
 
 namespace ZALNERA.SSO.Management.DAL.Providers
@@ -9,7 +6,8 @@ namespace ZALNERA.SSO.Management.DAL.Providers
     {
         public void Add(ActivityLog info)
         {
-            throw new NotImplementedException();
+            Execute("INSERT INTO [ActivityLog] ([Id], [LogTime], [UserID], [LogType], [Message], [LoginIP]) VALUES (@Id, @LogTime, @UserID, @LogType, @Message, @LoginIP)",
+                "@Id", info.Id, "@LogTime", info.LogTime, "@UserID", info.UserID, "@LogType", info.LogType, "@Message", info.Message, "@LoginIP", info.LoginIP);
         }
     }
 }
