@@ -24,6 +24,58 @@ CREATE TABLE Users (
   UserMustChangePasswordOnNextLogon BIT NOT NULL DEFAULT 0
 );
 
+-- New users staged for import: procedure TempAddNewUser moves those not yet in Users there.
+CREATE TABLE AddNewUser (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  UserID VARCHAR(50) NOT NULL,
+  UserName VARCHAR(100) NULL
+);
+
+CREATE TABLE Ba_PwdRuleException (
+  UserID VARCHAR(50) NOT NULL,
+  ExceptionType INT NOT NULL,
+  PRIMARY KEY (UserID, ExceptionType)
+);
+
+CREATE TABLE UserAuthType (
+  UserID VARCHAR(50) NOT NULL PRIMARY KEY,
+  AuthType INT NOT NULL DEFAULT 0
+);
+
+-- Users barred from the AuthUser service interface.
+CREATE TABLE UserBlock (
+  UserID VARCHAR(50) NOT NULL PRIMARY KEY
+);
+
+CREATE TABLE MailServer (
+  MailServerId INT NOT NULL PRIMARY KEY
+);
+
+CREATE TABLE UserMail (
+  UserID VARCHAR(50) NOT NULL,
+  Email VARCHAR(200) NOT NULL,
+  MailServerId INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (UserID, Email)
+);
+
+DELIMITER //
+-- The users matching strWhere (SQL text; empty for all), for UserService.GetListByProcedure.
+CREATE PROCEDURE UP_GetUserList(IN strWhere VARCHAR(4000))
+BEGIN
+  SET @sql = CONCAT('SELECT * FROM Users', CASE WHEN COALESCE(strWhere, '') = '' THEN '' ELSE CONCAT(' WHERE ', strWhere) END, ' ORDER BY UserID');
+  PREPARE stmt FROM @sql;
+  EXECUTE stmt;
+  DEALLOCATE PREPARE stmt;
+END //
+
+CREATE PROCEDURE TempAddNewUser()
+BEGIN
+  INSERT INTO Users (UserID, UserName)
+    SELECT a.UserID, a.UserName FROM AddNewUser a WHERE NOT EXISTS (SELECT 1 FROM Users u WHERE u.UserID = a.UserID);
+  DELETE FROM AddNewUser;
+END //
+DELIMITER ;
+
 -- Access control
 CREATE TABLE Organization (
   OrgID BIGINT NOT NULL PRIMARY KEY,

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using ZALNERA.SSO.Management.DAL.Models;
 
@@ -7,49 +6,71 @@ namespace ZALNERA.SSO.Management.DAL.Providers
 {
     public class PwdRuleExceptionProvider : ProviderBase
     {
+        private const string Key = " WHERE [UserID] = @UserID AND [ExceptionType] = @ExceptionType";
+
         public bool Exists(string UserID, int ExceptionType)
         {
-            throw new NotImplementedException();
+            return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [Ba_PwdRuleException]" + Key, "@UserID", UserID, "@ExceptionType", ExceptionType)) > 0;
         }
 
         public bool Add(PwdRuleException model)
         {
-            throw new NotImplementedException();
+            return Execute("INSERT INTO [Ba_PwdRuleException] ([UserID], [ExceptionType]) VALUES (@UserID, @ExceptionType)",
+                "@UserID", model.UserID, "@ExceptionType", model.ExceptionType) > 0;
         }
 
         public bool Delete(string UserID, int ExceptionType)
         {
-            throw new NotImplementedException();
+            return Execute("DELETE FROM [Ba_PwdRuleException]" + Key, "@UserID", UserID, "@ExceptionType", ExceptionType) > 0;
         }
 
         public PwdRuleException GetModel(string UserID, int ExceptionType)
         {
-            throw new NotImplementedException();
+            DataTable table = QueryDataSet("SELECT * FROM [Ba_PwdRuleException]" + Key, "@UserID", UserID, "@ExceptionType", ExceptionType).Tables[0];
+            return table.Rows.Count > 0 ? DataRowToModel(table.Rows[0]) : null;
         }
 
         public DataSet GetList(string strWhere)
         {
-            throw new NotImplementedException();
+            return QueryDataSet("SELECT * FROM [Ba_PwdRuleException]" + Where(strWhere));
         }
 
+        /// <summary>
+        /// The first Top rows in the order filedOrder (the key where empty).
+        /// </summary>
         public DataSet GetList(int Top, string strWhere, string filedOrder)
         {
-            throw new NotImplementedException();
+            return GetListByPage(strWhere, filedOrder, 1, Top);
         }
 
         public PwdRuleException DataRowToModel(DataRow row)
         {
-            throw new NotImplementedException();
+            return new PwdRuleException
+            {
+                UserID = Text(row["UserID"]),
+                ExceptionType = Value<int>(row["ExceptionType"])
+            };
         }
 
         public int GetRecordCount(string strWhere)
         {
-            throw new NotImplementedException();
+            return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [Ba_PwdRuleException]" + Where(strWhere)));
         }
 
+        /// <summary>
+        /// Rows startIndex to endIndex (from 1, both included) in the order orderby (the key where
+        /// empty), with their row number in [RowNo].
+        /// </summary>
         public DataSet GetListByPage(string strWhere, string orderby, int startIndex, int endIndex)
         {
-            throw new NotImplementedException();
+            return QueryDataSet("SELECT * FROM (SELECT *, ROW_NUMBER() OVER (ORDER BY " + (string.IsNullOrEmpty(orderby) ? "[UserID], [ExceptionType]" : orderby)
+                + ") AS [RowNo] FROM [Ba_PwdRuleException]" + Where(strWhere) + ") p WHERE p.[RowNo] BETWEEN @fromRow AND @toRow ORDER BY p.[RowNo]",
+                "@fromRow", startIndex, "@toRow", endIndex);
+        }
+
+        private static string Where(string strWhere)
+        {
+            return string.IsNullOrEmpty(strWhere) ? "" : " WHERE " + strWhere;
         }
     }
 }

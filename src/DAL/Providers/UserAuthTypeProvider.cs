@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using ZALNERA.SSO.Management.DAL.Models;
 
@@ -9,52 +8,71 @@ namespace ZALNERA.SSO.Management.DAL.Providers
     {
         public bool Exists(string UserID)
         {
-            throw new NotImplementedException();
+            return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [UserAuthType] WHERE [UserID] = @UserID", "@UserID", UserID)) > 0;
         }
 
         public bool Add(UserAuthType model)
         {
-            throw new NotImplementedException();
+            return Execute("INSERT INTO [UserAuthType] ([UserID], [AuthType]) VALUES (@UserID, @AuthType)", "@UserID", model.UserID, "@AuthType", model.AuthType) > 0;
         }
 
         public bool Update(UserAuthType model)
         {
-            throw new NotImplementedException();
+            return Execute("UPDATE [UserAuthType] SET [AuthType] = @AuthType WHERE [UserID] = @UserID", "@UserID", model.UserID, "@AuthType", model.AuthType) > 0;
         }
 
         public bool Delete(string UserID)
         {
-            throw new NotImplementedException();
+            return Execute("DELETE FROM [UserAuthType] WHERE [UserID] = @UserID", "@UserID", UserID) > 0;
         }
 
         public UserAuthType GetModel(string UserID)
         {
-            throw new NotImplementedException();
+            DataTable table = QueryDataSet("SELECT * FROM [UserAuthType] WHERE [UserID] = @UserID", "@UserID", UserID).Tables[0];
+            return table.Rows.Count > 0 ? DataRowToModel(table.Rows[0]) : null;
         }
 
         public DataSet GetList(string strWhere)
         {
-            throw new NotImplementedException();
+            return QueryDataSet("SELECT * FROM [UserAuthType]" + Where(strWhere));
         }
 
+        /// <summary>
+        /// The first Top rows in the order filedOrder (the key where empty).
+        /// </summary>
         public DataSet GetList(int Top, string strWhere, string filedOrder)
         {
-            throw new NotImplementedException();
+            return GetListByPage(strWhere, filedOrder, 1, Top);
         }
 
         public UserAuthType DataRowToModel(DataRow row)
         {
-            throw new NotImplementedException();
+            return new UserAuthType
+            {
+                UserID = Text(row["UserID"]),
+                AuthType = Value<int>(row["AuthType"])
+            };
         }
 
         public int GetRecordCount(string strWhere)
         {
-            throw new NotImplementedException();
+            return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [UserAuthType]" + Where(strWhere)));
         }
 
+        /// <summary>
+        /// Rows startIndex to endIndex (from 1, both included) in the order orderby (the key where
+        /// empty), with their row number in [RowNo].
+        /// </summary>
         public DataSet GetListByPage(string strWhere, string orderby, int startIndex, int endIndex)
         {
-            throw new NotImplementedException();
+            return QueryDataSet("SELECT * FROM (SELECT *, ROW_NUMBER() OVER (ORDER BY " + (string.IsNullOrEmpty(orderby) ? "[UserID]" : orderby)
+                + ") AS [RowNo] FROM [UserAuthType]" + Where(strWhere) + ") p WHERE p.[RowNo] BETWEEN @fromRow AND @toRow ORDER BY p.[RowNo]",
+                "@fromRow", startIndex, "@toRow", endIndex);
+        }
+
+        private static string Where(string strWhere)
+        {
+            return string.IsNullOrEmpty(strWhere) ? "" : " WHERE " + strWhere;
         }
     }
 }

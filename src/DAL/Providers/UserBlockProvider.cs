@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
 using ZALNERA.SSO.Management.DAL.Models;
@@ -16,22 +15,39 @@ namespace ZALNERA.SSO.Management.DAL.Providers
 
         public UserBlock GetById(string userID)
         {
-            throw new NotImplementedException();
+            return QueryOne("SELECT * FROM [UserBlock] WHERE [UserID] = @UserID", Map, "@UserID", userID);
         }
 
+        /// <summary>
+        /// Stores the block, inserting it when the user has none; returns the rows changed.
+        /// </summary>
         public int Update2(UserBlock entityInfo)
         {
-            throw new NotImplementedException();
+            int rows = Execute("UPDATE [UserBlock] SET [UserID] = @UserID WHERE [UserID] = @UserID", "@UserID", entityInfo.UserID);
+            return rows > 0 ? rows : Execute("INSERT INTO [UserBlock] ([UserID]) VALUES (@UserID)", "@UserID", entityInfo.UserID);
         }
 
         public int Delete(string userID)
         {
-            throw new NotImplementedException();
+            return Execute("DELETE FROM [UserBlock] WHERE [UserID] = @UserID", "@UserID", userID);
         }
 
+        /// <summary>
+        /// A page of the blocks whose user id contains userID (an empty one matches all).
+        /// </summary>
         public List<UserBlock> GetAll(string userID, string orderBy, bool asc, int pageIndex, int pageSize, out int recordCount)
         {
-            throw new NotImplementedException();
+            string where = "[UserBlock]" + (string.IsNullOrEmpty(userID) ? "" : " WHERE [UserID] LIKE CONCAT('%', @UserID, '%')");
+            return QueryPage("*", where, (string.IsNullOrEmpty(orderBy) ? "[UserID]" : orderBy) + (asc ? " ASC" : " DESC"),
+                (pageIndex - 1) * pageSize + 1, pageIndex * pageSize, Map, out recordCount, "@UserID", userID);
+        }
+
+        private static UserBlock Map(IDataRecord r)
+        {
+            return new UserBlock
+            {
+                UserID = Text(r["UserID"])
+            };
         }
     }
 }
