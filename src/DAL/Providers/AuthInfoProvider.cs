@@ -107,7 +107,7 @@ namespace ZALNERA.SSO.Management.DAL.Providers
             {
                 system.Users = Query("SELECT u.* FROM [Users] u JOIN [UserConnectedSystem] x ON x.[UserID] = u.[UserID]"
                     + " WHERE u.[UserID] = @UserID AND x.[SystemCode] = @SystemCode AND x.[Enabled] = @Enabled",
-                    GroupProvider.MapUser, "@UserID", userID, "@SystemCode", systemCode, "@Enabled", enabled);
+                    UserProvider.Map, "@UserID", userID, "@SystemCode", systemCode, "@Enabled", enabled);
             }
             return system;
         }

@@ -50,8 +50,7 @@ namespace ZALNERA.SSO.Management.DAL.Providers
 
         public List<ConnectedSystem> GetConnectedSystemList(string strWhere)
         {
-            string where = string.IsNullOrEmpty(strWhere) ? "" : " WHERE " + strWhere;
-            return Query("SELECT * FROM [ConnectedSystem]" + where + " ORDER BY [OrderIndex], [SystemCode]", Map);
+            return Query("SELECT * FROM [ConnectedSystem]" + Where(strWhere) + " ORDER BY [OrderIndex], [SystemCode]", Map);
         }
 
         public int GetCount(string systemCode)

@@ -52,7 +52,7 @@ namespace ZALNERA.SSO.Management.DAL.Providers
         public List<User> QueryGroupUserByGroupIDAndUserName(int groupId, string userName, int fromRecord, int toRecord)
         {
             int count;
-            return QueryPage("u.*", MembersNamed, "u.[UserID]", fromRecord, toRecord, MapUser, out count, "@GroupID", groupId, "@UserName", userName ?? "");
+            return QueryPage("u.*", MembersNamed, "u.[UserID]", fromRecord, toRecord, UserProvider.Map, out count, "@GroupID", groupId, "@UserName", userName ?? "");
         }
 
         public bool AddUserToGroup(int groupId, string userId)
@@ -73,23 +73,6 @@ namespace ZALNERA.SSO.Management.DAL.Providers
         internal static Group Map(IDataRecord r)
         {
             return new Group { GroupID = Value<int>(r["GroupID"]), GroupName = Text(r["GroupName"]) };
-        }
-
-        /// <summary>
-        /// The columns of Users that the lists of members and of authorised users show.
-        /// </summary>
-        internal static User MapUser(IDataRecord r)
-        {
-            return new User
-            {
-                UserID = Text(r["UserID"]),
-                UserName = Text(r["UserName"]),
-                OrgID = Value<long>(r["OrgID"]),
-                PositionID = Value<int>(r["PositionID"]),
-                Mobil = Text(r["Mobil"]),
-                Email = Text(r["Email"]),
-                RTXNo = Text(r["RTXNo"])
-            };
         }
     }
 }

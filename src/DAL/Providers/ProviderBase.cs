@@ -85,10 +85,26 @@ namespace ZALNERA.SSO.Management.DAL.Providers
         protected List<T> QueryPage<T>(string columns, string fromWhere, string orderBy, int fromRow, int toRow, Func<IDataRecord, T> map, out int count, params object[] parameters)
         {
             count = Convert.ToInt32(Scalar("SELECT COUNT(*) FROM " + fromWhere, parameters));
-            string sql = "SELECT * FROM (SELECT " + columns + ", ROW_NUMBER() OVER (ORDER BY " + orderBy + ") AS [RowNo] FROM " + fromWhere
-                + ") p WHERE p.[RowNo] BETWEEN @fromRow AND @toRow ORDER BY p.[RowNo]";
             var all = new List<object>(parameters) { "@fromRow", fromRow, "@toRow", toRow };
-            return Query(sql, map, all.ToArray());
+            return Query(PageSql(columns, fromWhere, orderBy), map, all.ToArray());
+        }
+
+        /// <summary>
+        /// Rows @fromRow to @toRow of "SELECT columns FROM fromWhere" in the given order, with their
+        /// row number in [RowNo].
+        /// </summary>
+        protected static string PageSql(string columns, string fromWhere, string orderBy)
+        {
+            return "SELECT * FROM (SELECT " + columns + ", ROW_NUMBER() OVER (ORDER BY " + orderBy + ") AS [RowNo] FROM " + fromWhere
+                + ") p WHERE p.[RowNo] BETWEEN @fromRow AND @toRow ORDER BY p.[RowNo]";
+        }
+
+        /// <summary>
+        /// " WHERE strWhere", or nothing for an empty strWhere.
+        /// </summary>
+        protected static string Where(string strWhere)
+        {
+            return string.IsNullOrEmpty(strWhere) ? "" : " WHERE " + strWhere;
         }
 
         /// <summary>

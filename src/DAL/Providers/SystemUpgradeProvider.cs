@@ -133,11 +133,6 @@ namespace ZALNERA.SSO.Management.DAL.Providers
             return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [UPSystemVersionUpgrade]" + Where(strWhere))) > 0;
         }
 
-        private static string Where(string strWhere)
-        {
-            return string.IsNullOrEmpty(strWhere) ? "" : " WHERE " + strWhere;
-        }
-
         private static object[] Parameters(UPSystemUpgrade info)
         {
             return new object[]

@@ -65,14 +65,8 @@ namespace ZALNERA.SSO.Management.DAL.Providers
         /// </summary>
         public DataSet GetListByPage(string strWhere, string orderby, int startIndex, int endIndex)
         {
-            return QueryDataSet("SELECT * FROM (SELECT *, ROW_NUMBER() OVER (ORDER BY " + (string.IsNullOrEmpty(orderby) ? "[UserID]" : orderby)
-                + ") AS [RowNo] FROM [UserAuthType]" + Where(strWhere) + ") p WHERE p.[RowNo] BETWEEN @fromRow AND @toRow ORDER BY p.[RowNo]",
+            return QueryDataSet(PageSql("*", "[UserAuthType]" + Where(strWhere), string.IsNullOrEmpty(orderby) ? "[UserID]" : orderby),
                 "@fromRow", startIndex, "@toRow", endIndex);
-        }
-
-        private static string Where(string strWhere)
-        {
-            return string.IsNullOrEmpty(strWhere) ? "" : " WHERE " + strWhere;
         }
     }
 }

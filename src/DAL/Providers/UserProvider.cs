@@ -169,11 +169,6 @@ namespace ZALNERA.SSO.Management.DAL.Providers
                 + " WHERE u.[OrgID] IN (" + string.Join(", ", names) + ") ORDER BY u.[OrgID], u.[UserID]", parameters.ToArray());
         }
 
-        private static string Where(string sqlWhere)
-        {
-            return string.IsNullOrEmpty(sqlWhere) ? "" : " WHERE " + sqlWhere;
-        }
-
         private bool SetPassword(string rest, string userId, DateTime pwdLastSet, DateTime pwdExpires, string pwd, params object[] more)
         {
             var parameters = new List<object>(more) { "@UserID", userId, "@Password", pwd, "@PwdLastSet", pwdLastSet, "@PwdExpires", pwdExpires };
@@ -200,7 +195,7 @@ namespace ZALNERA.SSO.Management.DAL.Providers
             };
         }
 
-        private static User Map(IDataRecord r)
+        internal static User Map(IDataRecord r)
         {
             return new User
             {
