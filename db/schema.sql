@@ -108,7 +108,7 @@ CREATE TABLE OrganizationConnectedSystem (
   PRIMARY KEY (OrgID, SystemCode)
 );
 
-CREATE TABLE `Position` (
+CREATE TABLE [Position] (
   PositionID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   PositionName VARCHAR(200) NULL
 );
@@ -119,7 +119,7 @@ CREATE TABLE PositionConnectedSystem (
   PRIMARY KEY (PositionID, SystemCode)
 );
 
-CREATE TABLE `Group` (
+CREATE TABLE [Group] (
   GroupID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   GroupName VARCHAR(200) NULL
 );
