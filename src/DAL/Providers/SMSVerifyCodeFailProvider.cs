@@ -38,9 +38,8 @@ namespace ZALNERA.SSO.Management.DAL.Providers
         /// </summary>
         public List<SMSVerifyCodeFailInfo> GetAll(string userID, string orderBy, bool asc, int pageIndex, int pageSize, out int recordCount)
         {
-            return QueryPage("*", "[SMSVerifyCodeFail] WHERE COALESCE(@UserID, '') = '' OR [UserID] = @UserID",
-                (string.IsNullOrEmpty(orderBy) ? "[UserID]" : orderBy) + (asc ? " ASC" : " DESC"),
-                (pageIndex - 1) * pageSize + 1, pageIndex * pageSize, Map, out recordCount, "@UserID", userID);
+            return QuerySortedPage("[SMSVerifyCodeFail] WHERE COALESCE(@UserID, '') = '' OR [UserID] = @UserID",
+                orderBy, asc, "[UserID]", pageIndex, pageSize, Map, out recordCount, "@UserID", userID);
         }
 
         private static SMSVerifyCodeFailInfo Map(IDataRecord r)

@@ -38,8 +38,7 @@ namespace ZALNERA.SSO.Management.DAL.Providers
         public List<UserBlock> GetAll(string userID, string orderBy, bool asc, int pageIndex, int pageSize, out int recordCount)
         {
             string where = "[UserBlock]" + (string.IsNullOrEmpty(userID) ? "" : " WHERE [UserID] LIKE CONCAT('%', @UserID, '%')");
-            return QueryPage("*", where, (string.IsNullOrEmpty(orderBy) ? "[UserID]" : orderBy) + (asc ? " ASC" : " DESC"),
-                (pageIndex - 1) * pageSize + 1, pageIndex * pageSize, Map, out recordCount, "@UserID", userID);
+            return QuerySortedPage(where, orderBy, asc, "[UserID]", pageIndex, pageSize, Map, out recordCount, "@UserID", userID);
         }
 
         private static UserBlock Map(IDataRecord r)

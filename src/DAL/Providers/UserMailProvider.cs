@@ -85,8 +85,7 @@ namespace ZALNERA.SSO.Management.DAL.Providers
             {
                 where += " AND [MailServerId] = @MailServerId";
             }
-            return QueryPage("*", where, (string.IsNullOrEmpty(orderBy) ? "[UserID]" : orderBy) + (asc ? " ASC" : " DESC"),
-                (pageIndex - 1) * pageSize + 1, pageIndex * pageSize, Map, out recordCount, "@UserID", userID, "@Email", email, "@MailServerId", mailServerId);
+            return QuerySortedPage(where, orderBy, asc, "[UserID]", pageIndex, pageSize, Map, out recordCount, "@UserID", userID, "@Email", email, "@MailServerId", mailServerId);
         }
 
         public List<MailServerInfo> GetAllMailServer()

@@ -72,7 +72,7 @@ namespace ZALNERA.SSO.Management.DAL.Providers
             {
                 where += " AND [UserID] IN (" + UsersOfByUser + ")";
             }
-            return QueryPage("*", where, "[UserID]", (pageIndex - 1) * pageSize + 1, pageIndex * pageSize, Map, out recordCount,
+            return QuerySortedPage(where, null, true, "[UserID]", pageIndex, pageSize, Map, out recordCount,
                 "@UserID", userID, "@UserName", userName, "@byUserID", byUserID);
         }
 

@@ -59,9 +59,8 @@ namespace ZALNERA.SSO.Management.DAL.Providers
         /// </summary>
         public List<VerifyCodeInfo> GetAll(string userID, int bizCode, int errorCount, string orderBy, bool asc, int pageIndex, int pageSize, out int recordCount)
         {
-            return QueryPage("*", "[VerifyCode] WHERE (COALESCE(@UserID, '') = '' OR [UserID] = @UserID) AND (@BizCode = 0 OR [BizCode] = @BizCode) AND [ErrorCount] >= @ErrorCount",
-                (string.IsNullOrEmpty(orderBy) ? "[BizCode], [UserID]" : orderBy) + (asc ? " ASC" : " DESC"),
-                (pageIndex - 1) * pageSize + 1, pageIndex * pageSize, Map, out recordCount, "@UserID", userID, "@BizCode", bizCode, "@ErrorCount", errorCount);
+            return QuerySortedPage("[VerifyCode] WHERE (COALESCE(@UserID, '') = '' OR [UserID] = @UserID) AND (@BizCode = 0 OR [BizCode] = @BizCode) AND [ErrorCount] >= @ErrorCount",
+                orderBy, asc, "[BizCode], [UserID]", pageIndex, pageSize, Map, out recordCount, "@UserID", userID, "@BizCode", bizCode, "@ErrorCount", errorCount);
         }
 
         public int UpDateErrorCount(int bizCode, string userID, int errorCount)
