@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 using ZALNERA.SSO.Management.BLL;
 
@@ -108,6 +109,18 @@ namespace Security.Tests
             Assert.Equal("u3", Assert.Single(page).UserID);
             Assert.Equal("u1", Assert.Single(service.GetAll("u1", 0, 0, "UserID", true, 1, 10, out count)).UserID);
             Assert.Empty(service.GetAll("", 2, 0, "", true, 1, 10, out count));
+        }
+
+        [Fact]
+        public void GetAllSortsEachColumnOfTheDefaultKeyInTheGivenDirection()
+        {
+            service.UpDate(1, "vc1", "S1", "111111", now, now.AddMinutes(10));
+            service.UpDate(2, "vc2", "S2", "222222", now, now.AddMinutes(10));
+            int count;
+
+            Assert.Equal(new[] { "vc2", "vc1" }, service.GetAll("", 0, 0, "", false, 1, 10, out count).Select(c => c.UserID));
+            Assert.Equal(2, count);
+            Assert.Equal(new[] { "vc1", "vc2" }, service.GetAll("", 0, 0, "", true, 1, 10, out count).Select(c => c.UserID));
         }
 
         [Fact]

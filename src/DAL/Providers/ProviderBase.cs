@@ -91,11 +91,12 @@ namespace ZALNERA.SSO.Management.DAL.Providers
 
         /// <summary>
         /// Page pageIndex (from 1) of pageSize rows of "SELECT * FROM fromWhere", sorted by orderBy
-        /// (key when empty) ascending or descending, with the number of all matching rows.
+        /// (each column of key when empty) ascending or descending, with the number of all matching rows.
         /// </summary>
         protected List<T> QuerySortedPage<T>(string fromWhere, string orderBy, bool asc, string key, int pageIndex, int pageSize, Func<IDataRecord, T> map, out int count, params object[] parameters)
         {
-            return QueryPage("*", fromWhere, (string.IsNullOrEmpty(orderBy) ? key : orderBy) + (asc ? " ASC" : " DESC"),
+            string direction = asc ? " ASC" : " DESC";
+            return QueryPage("*", fromWhere, (string.IsNullOrEmpty(orderBy) ? key.Replace(",", direction + ",") : orderBy) + direction,
                 (pageIndex - 1) * pageSize + 1, pageIndex * pageSize, map, out count, parameters);
         }
 
