@@ -108,8 +108,7 @@ namespace ZALNERA.SSO.Management.BLL
         }
 
         /// <summary>
-        /// Any failure is logged and turned into an empty list, so callers cannot tell an error
-        /// from a user with no remaining systems.
+        /// Any failure is logged and thrown on to the caller.
         /// </summary>
         public List<ConnectedSystem> GetUserNotSystemCodeByID(string userID)
         {
@@ -122,12 +121,12 @@ namespace ZALNERA.SSO.Management.BLL
             catch (Exception ex)
             {
                 logger.Error("GetUserNotSystemCodeByID", ex);
+                throw;
             }
-            return new List<ConnectedSystem>();
         }
 
         /// <summary>
-        /// A lookup error is logged and reported as false, the same as a user that does not exist.
+        /// A lookup error is logged and thrown on to the caller.
         /// </summary>
         public bool ExistUser(string userID)
         {
@@ -139,8 +138,8 @@ namespace ZALNERA.SSO.Management.BLL
             catch (Exception ex)
             {
                 logger.Error("判断用户是否存在数据库中出现错误", ex);
+                throw;
             }
-            return false;
         }
 
         public bool UpdateConnectedSystemOrg(long orgID, string systemCode, bool enable)

@@ -253,8 +253,7 @@ namespace ZALNERA.SSO.Management.BLL
         /// <returns></returns>
         public List<Log> GetLogPage(string userID, int logType, DateTime startDateTime, DateTime endDateTime, int fromItem, int toItem, out int itemCount)
         {
-            // On any provider failure the caller receives an empty list with itemCount 0, so a
-            // failed query looks the same as a query with no matches.
+            // A provider failure is thrown on to the caller.
             try
             {
                 LogProvider provider = new LogProvider();
@@ -263,7 +262,7 @@ namespace ZALNERA.SSO.Management.BLL
             catch (Exception)
             {
                 itemCount = 0;
-                return new List<Log>();
+                throw;
             }
         }
 
@@ -280,7 +279,7 @@ namespace ZALNERA.SSO.Management.BLL
             catch (Exception)
             {
                 itemCount = 0;
-                return new List<Log>();
+                throw;
             }
         }
         #endregion

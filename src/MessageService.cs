@@ -141,9 +141,9 @@ namespace ZALNERA.SSO.Management.BLL
             verifyCode.ExpireTime = expireTime;
             VerifyCodeService.Instance.UpDate(verifyCode);
 
-            // Mobil is trimmed without a null check. An empty number still leaves the code stored
-            // and sent by RTX, but Success is false.
-            string mobile = userInfo.Mobil.Trim();
+            // A null or empty number still leaves the code stored and sent by RTX, but Success is
+            // false.
+            string mobile = (userInfo.Mobil ?? "").Trim();
             if (string.IsNullOrEmpty(mobile))
             {
                 resultData.Success = false;
@@ -205,7 +205,7 @@ namespace ZALNERA.SSO.Management.BLL
                 resultData.Data = "0";
                 return resultData;
             }
-            string mobile = userInfo.Mobil.Trim();
+            string mobile = (userInfo.Mobil ?? "").Trim();
             DateTime expireTime = createTime.AddMinutes(ConfigSettings.SMS_ExpireTimeOut);
             //定义消息发送方式
             string[] sendType = t.Split(',');

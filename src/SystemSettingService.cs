@@ -12,8 +12,8 @@ namespace ZALNERA.SSO.Management.BLL
     public class SystemSettingService : ISystemSettingService
     {
         /// <summary>
-        /// One logger shared by all instances; errors in Add and GetById are written here instead
-        /// of being thrown.
+        /// One logger shared by all instances; errors in Add and GetById are written here before
+        /// they are thrown on.
         /// </summary>
         private static readonly ILogger logger = LogManager.GetLogger(typeof(SystemSettingService));
 
@@ -23,7 +23,7 @@ namespace ZALNERA.SSO.Management.BLL
         }
         #region 获取系统设置列表
         /// <summary>
-        /// Unlike Add and GetById, exceptions from the provider reach the caller.
+        /// Exceptions from the provider reach the caller, unlogged.
         /// </summary>
         public IEnumerable<SystemSetting> GetSystemSettings()
         {
@@ -44,8 +44,7 @@ namespace ZALNERA.SSO.Management.BLL
         #endregion
         #region 系统设置
         /// <summary>
-        /// A failed insert is logged and swallowed, so the caller cannot tell from this call
-        /// whether the row was saved.
+        /// A failed insert is logged and thrown on to the caller.
         /// </summary>
         public void Add(SystemSetting info)
         {            
@@ -57,13 +56,13 @@ namespace ZALNERA.SSO.Management.BLL
             catch (Exception e)
             {
                 logger.Error("插入系统设置时遇到错误", e);
+                throw;
             }
         }
         #endregion
         #region 根据ID获取系统设置信息
         /// <summary>
-        /// On failure this returns a new default SystemSetting instead of null, so callers cannot
-        /// use a null check to detect a failed lookup.
+        /// A failed lookup is logged and thrown on to the caller.
         /// </summary>
         public SystemSetting GetById(long Id)
         {
@@ -75,8 +74,8 @@ namespace ZALNERA.SSO.Management.BLL
             catch (Exception e)
             {
                 logger.Error("插入系统设置时遇到错误", e);
+                throw;
             }
-            return new SystemSetting();
         }
         #endregion
         #region 分页

@@ -33,5 +33,20 @@ namespace Security.Tests
             Assert.Equal("h0", service.GetSystemSettingPage(now.AddDays(-1), now, 1, 1, out count).Single().Content);
             Assert.Equal(3, count);
         }
+
+        [Fact]
+        public void AddAndGetByIdPassOnTheStoresFailure()
+        {
+            TestDb.Execute("RENAME TABLE SystemSetting TO SystemSettingGone");
+            try
+            {
+                Assert.ThrowsAny<Exception>(() => service.Add(new SystemSetting { Content = "lost", CreateTime = now }));
+                Assert.ThrowsAny<Exception>(() => service.GetById(1));
+            }
+            finally
+            {
+                TestDb.Execute("RENAME TABLE SystemSettingGone TO SystemSetting");
+            }
+        }
     }
 }
