@@ -261,7 +261,6 @@ namespace ZALNERA.SSO.Management.BLL
             }
             catch (Exception)
             {
-                itemCount = 0;
                 throw;
             }
         }
@@ -278,7 +277,6 @@ namespace ZALNERA.SSO.Management.BLL
             }
             catch (Exception)
             {
-                itemCount = 0;
                 throw;
             }
         }
