@@ -66,13 +66,13 @@ namespace ZALNERA.SSO.Management.BLL
                 if (verifyCode.CreateTime.AddSeconds(delayedSendTimeOut) > DateTime.Now)
                 {
                     // The message and Data give the whole seconds left, rounded up.
-                    TimeSpan delretaSeconds = verifyCode.CreateTime.AddSeconds(delayedSendTimeOut) - DateTime.Now;
+                    TimeSpan timeLeft = verifyCode.CreateTime.AddSeconds(delayedSendTimeOut) - DateTime.Now;
                     // This re-checks the span because DateTime.Now is read again and may have
                     // moved past the window since the check above.
-                    if (delretaSeconds.TotalSeconds > 0)
+                    if (timeLeft.TotalSeconds > 0)
                     {
                         resultData.Success = false;
-                        int secondsLeft = (int)Math.Ceiling(delretaSeconds.TotalSeconds);
+                        int secondsLeft = (int)Math.Ceiling(timeLeft.TotalSeconds);
                         resultData.Message = string.Format("请间隔 {0} 秒后再次发送", secondsLeft);
                         resultData.Data = secondsLeft.ToString();
                         return resultData;
@@ -176,11 +176,11 @@ namespace ZALNERA.SSO.Management.BLL
 
                 if (verifyCode.CreateTime.AddSeconds(delayedSendTimeOut) > DateTime.Now)
                 {
-                    TimeSpan delretaSeconds = verifyCode.CreateTime.AddSeconds(delayedSendTimeOut) - DateTime.Now;
-                    if (delretaSeconds.TotalSeconds > 0)
+                    TimeSpan timeLeft = verifyCode.CreateTime.AddSeconds(delayedSendTimeOut) - DateTime.Now;
+                    if (timeLeft.TotalSeconds > 0)
                     {
                         resultData.Success = false;
-                        int secondsLeft = (int)Math.Ceiling(delretaSeconds.TotalSeconds);
+                        int secondsLeft = (int)Math.Ceiling(timeLeft.TotalSeconds);
                         resultData.Message = string.Format("请间隔 {0} 秒后再次发送", secondsLeft);
                         resultData.Data = secondsLeft.ToString();
                         return resultData;
@@ -370,7 +370,7 @@ namespace ZALNERA.SSO.Management.BLL
             int delay = 5000;
             string base64Message = Convert.ToBase64String(Encoding.UTF8.GetBytes(message));
 
-            string commandLine = consoleAppPath + "RTXCMD /base64 /sendNotify " + base64Rtx + " " + base64Title + " " + delay + " " + base64Message; ;
+            string commandLine = consoleAppPath + "RTXCMD /base64 /sendNotify " + base64Rtx + " " + base64Title + " " + delay + " " + base64Message;
             WebUtils.ExeCommand(commandLine);
             return true;
         }

@@ -57,21 +57,20 @@ namespace ZALNERA.SSO.Management.BLL
                 // An empty userID is rejected the same way as null.
                 throw new System.ArgumentNullException("参数 userID 为空");
             }
-            DateTime createTime = DateTime.Now;
-            SMSVerifyCodeFailInfo veriFy = SMSVerifyCodeFailProvider.Instance.GetById(userID);
-            if (veriFy == null)
+            SMSVerifyCodeFailInfo verifyCodeFail = SMSVerifyCodeFailProvider.Instance.GetById(userID);
+            if (verifyCodeFail == null)
             {
                 message = "不存在";
                 return false;
             }
-            if (veriFy.EffectiveTime > DateTime.Now)
+            if (verifyCodeFail.EffectiveTime > DateTime.Now)
             {
                 message = "还没有到生效时间";
                 return false;
             }
             // Deadline counts days. For example, an EffectiveTime of the 1st with a Deadline of 3
             // stops matching after the 4th at the same time of day.
-            if (veriFy.EffectiveTime.AddDays(veriFy.Deadline) < DateTime.Now)
+            if (verifyCodeFail.EffectiveTime.AddDays(verifyCodeFail.Deadline) < DateTime.Now)
             {
                 message = "截止时间已经过期。";
                 return false;
