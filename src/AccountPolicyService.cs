@@ -108,8 +108,6 @@ namespace ZALNERA.SSO.Management.BLL
                     string commandText = "SELECT [ID],maxPwdAge FROM [TP_AccountPolicy] ";
                     using (DbCommand cmd = db.CreateTextCommand(commandText))
                     {
-                        DbParameterCollection values = cmd.Parameters;
-
                         using (DbDataReader rd = cmd.ExecuteReader())
                         {
                             while (rd.Read())

@@ -67,16 +67,16 @@ namespace ZALNERA.SSO.Management.BLL
             {
                 foreach (Organization org in system.Orgs)
                 {
-                    result.Add((new[] { "1", org.OrgID.ToString(), org.OrgName }));
+                    result.Add(new[] { "1", org.OrgID.ToString(), org.OrgName });
                 }
                 foreach (Position pos in system.Positions)
                 {
-                    result.Add((new[] { "2", pos.PositionID.ToString(), pos.PositionName }));
+                    result.Add(new[] { "2", pos.PositionID.ToString(), pos.PositionName });
                 }
 
                 foreach (Group group in system.Groups)
                 {
-                    result.Add((new[] { "3", group.GroupID.ToString(), group.GroupName }));
+                    result.Add(new[] { "3", group.GroupID.ToString(), group.GroupName });
                 }
             }
             // The flag true here and false in GetUserNotSystemCodeByUserID is the only difference
@@ -86,7 +86,7 @@ namespace ZALNERA.SSO.Management.BLL
             {
                 foreach (User user in system.Users)
                 {
-                    result.Add((new[] { "4", user.UserID.ToString(), user.UserName }));
+                    result.Add(new[] { "4", user.UserID.ToString(), user.UserName });
                 }
             }
             return result;
@@ -101,7 +101,7 @@ namespace ZALNERA.SSO.Management.BLL
             {
                 foreach (User user in system.Users)
                 {
-                    result.Add((new[] { "4", user.UserID.ToString(), user.UserName }));
+                    result.Add(new[] { "4", user.UserID.ToString(), user.UserName });
                 }
             }
             return result;
@@ -112,10 +112,9 @@ namespace ZALNERA.SSO.Management.BLL
         /// </summary>
         public List<ConnectedSystem> GetUserNotSystemCodeByID(string userID)
         {
-            AuthInfoProvider provider;
             try
             {
-                provider = new AuthInfoProvider();
+                AuthInfoProvider provider = new AuthInfoProvider();
                 return provider.GetUserNotSystemCodeByID(userID);
             }
             catch (Exception ex)

@@ -58,8 +58,7 @@ namespace ZALNERA.SSO.Management.BLL
             List<SystemCategoryInfo> allList = SystemCategoryProvider.Instance.GetAll();
 
             // Roots are the categories whose parent ID is 0, the default for GetChildCategory.
-            List<SystemCategoryInfo> data = GetChildCategory(allList);
-            return data;
+            return GetChildCategory(allList);
         }
 
         /// <summary>

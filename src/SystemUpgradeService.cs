@@ -20,9 +20,7 @@ namespace ZALNERA.SSO.Management.BLL
         public IEnumerable<UPSystemVersionUpgrade> GetLastSYSUpgrade(int TaskType)
         {
             SystemUpgradeProvider _SystemUpgradeProvider = new SystemUpgradeProvider();
-
-            IEnumerable<UPSystemVersionUpgrade> item = _SystemUpgradeProvider.GetLastSYSUpgrade(TaskType);
-            return item;
+            return _SystemUpgradeProvider.GetLastSYSUpgrade(TaskType);
         }
         public List<UPSystemVersionUpgrade> GetUPSystemVersionUpgradeByVersionID(int versionID)
         {

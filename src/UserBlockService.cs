@@ -94,9 +94,7 @@ namespace ZALNERA.SSO.Management.BLL
             else
             {
                 var block = UserBlockProvider.Instance.GetById(userID);
-                // The cast to object makes this a reference check, so any == operator overload on
-                // UserBlock is bypassed.
-                if ((object)block == null)
+                if (block == null)
                 {
                     // Access is allowed by default: only an existing block record denies it.
                     message = "用户允许访问";

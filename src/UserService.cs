@@ -17,8 +17,7 @@ namespace ZALNERA.SSO.Management.BLL
         public IEnumerable<ZALNERA.SSO.Management.DAL.Models.User> GetUsers()
         {
             var _provider = new DAL.Providers.UserProvider();
-            var users = _provider.GetAll();
-            return users;
+            return _provider.GetAll();
         }
 
         /// <summary>
@@ -89,23 +88,19 @@ namespace ZALNERA.SSO.Management.BLL
         public List<ZALNERA.SSO.Management.DAL.Models.User> GetUsersByIDAndName(string userID, string userName, int pageIndex, int pageSize, out int recordCount)
         {
             var _provider = new DAL.Providers.UserProvider();
-            var users = _provider.GetUsersByIDAndName(userID, userName, pageIndex, pageSize, out recordCount);
-            return users;
+            return _provider.GetUsersByIDAndName(userID, userName, pageIndex, pageSize, out recordCount);
         }
 
         public List<ZALNERA.SSO.Management.DAL.Models.User> GetUsersByIDAndName(string userID, string userName, string byUserID, int pageIndex, int pageSize, out int recordCount)
         {
             var _provider = new DAL.Providers.UserProvider();
-            var users = _provider.GetUsersByIDAndName(userID, userName, byUserID, pageIndex, pageSize, out recordCount);
-
-            return users;
+            return _provider.GetUsersByIDAndName(userID, userName, byUserID, pageIndex, pageSize, out recordCount);
         }
 
         public List<ZALNERA.SSO.Management.DAL.Models.User> GetUsersPageBySqlWhere(string sqlWhere, int fromItem, int toItem, out int itemCount)
         {
             var _provider = new DAL.Providers.UserProvider();
-            var users = _provider.GetUsersPageBySqlWhere(sqlWhere, fromItem, toItem, out itemCount);
-            return users;
+            return _provider.GetUsersPageBySqlWhere(sqlWhere, fromItem, toItem, out itemCount);
         }
 
         /// <summary>
@@ -142,8 +137,8 @@ namespace ZALNERA.SSO.Management.BLL
         /// <param name="userinfo">用户信息</param>
         public int UpDateUserStatus(ZALNERA.SSO.Management.DAL.Models.User userinfo)
         {
-            var bll = new DAL.Providers.UserProvider();
-            return bll.UpDateUserStatus(userinfo);
+            var _provider = new DAL.Providers.UserProvider();
+            return _provider.UpDateUserStatus(userinfo);
         }
 
         /// <summary>
@@ -152,8 +147,8 @@ namespace ZALNERA.SSO.Management.BLL
         /// <param name="userID">用户ID</param>
         public int UpDateUserStatus(string userID, int userAccountControl)
         {
-            var bll = new DAL.Providers.UserProvider();
-            return bll.UpDateUserStatus( userID, userAccountControl);
+            var _provider = new DAL.Providers.UserProvider();
+            return _provider.UpDateUserStatus( userID, userAccountControl);
         }
 
         /// <summary>
@@ -161,8 +156,8 @@ namespace ZALNERA.SSO.Management.BLL
         /// </summary>
         public int UpDateUserPwdExpires(string userID,  int userAccountControl, DateTime pwdExpires)
         {
-            var bll = new DAL.Providers.UserProvider();
-            return bll.UpDateUserPwdExpires(userID,  userAccountControl, pwdExpires);
+            var _provider = new DAL.Providers.UserProvider();
+            return _provider.UpDateUserPwdExpires(userID,  userAccountControl, pwdExpires);
         }
 
         /// <summary>
@@ -170,8 +165,8 @@ namespace ZALNERA.SSO.Management.BLL
         /// </summary>
         public int UpDateUserMustChangePasswordOnNextLogon(string userID, bool userMustChangePasswordOnNextLogon, int userAccountControl)
         {
-            var bll = new DAL.Providers.UserProvider();
-            return bll.UpDateUserMustChangePasswordOnNextLogon(userID,  userMustChangePasswordOnNextLogon, userAccountControl);
+            var _provider = new DAL.Providers.UserProvider();
+            return _provider.UpDateUserMustChangePasswordOnNextLogon(userID,  userMustChangePasswordOnNextLogon, userAccountControl);
         }
 
         /// <summary>
@@ -179,8 +174,8 @@ namespace ZALNERA.SSO.Management.BLL
         /// </summary>
         public int UpDateUserPwdLastSet(string userID, int userAccountControl, DateTime pwdLastSet)
         {
-            var bll = new DAL.Providers.UserProvider();
-            return bll.UpDateUserPwdLastSet(userID, userAccountControl, pwdLastSet);
+            var _provider = new DAL.Providers.UserProvider();
+            return _provider.UpDateUserPwdLastSet(userID, userAccountControl, pwdLastSet);
         }
 
         /// <summary>
